@@ -290,6 +290,7 @@ namespace Telretor.Application.Screens
             if (bumpTween != null)
             {
                 bumpTween.Kill();
+                bumpTween = null;
                 Node_Scale.SetScale(timerBarContainer, Vector3.one);
             }
         }
