@@ -35,9 +35,10 @@ namespace Example
                         string view = scene.Frame(false);
                         scene.Wait(float.Parse(words[1], CultureInfo.InvariantCulture), () =>
                         {
-                            if (scene.Frame(false) != view)
+                            string now = scene.Frame(false);
+                            if (now != view)
                                 Console.WriteLine(printed = scene.Frame());
-                            view = scene.Frame(false);
+                            view = now;
                         });
                         if (scene.Frame() == printed)
                             continue;
