@@ -29,7 +29,8 @@ namespace Example
                     continue;
                 try
                 {
-                    if (words[0] == "wait" && words.Length == 2)
+                    bool wait = words[0] == "wait" && words.Length == 2;
+                    if (wait)
                     {
                         // What shows for a while during the wait is printed too.
                         string view = scene.Frame(false);
@@ -40,14 +41,14 @@ namespace Example
                                 Console.WriteLine(printed = scene.Frame());
                             view = now;
                         });
-                        if (scene.Frame() == printed)
-                            continue;
                     }
                     else if (words.Length >= 2 && objects.ContainsKey(words[0]))
                         Run(objects[words[0]], words[1], words.Skip(2).ToArray());
                     else
                         throw new ArgumentException("expected OBJECT METHOD [ARGS] or wait SECONDS; objects: " + string.Join(" ", objects.Keys));
-                    Console.WriteLine(printed = scene.Frame());
+                    string frame = scene.Frame();
+                    if (!wait || frame != printed)
+                        Console.WriteLine(printed = frame);
                 }
                 catch (Exception e)
                 {
