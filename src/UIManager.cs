@@ -200,6 +200,7 @@ public class UIManager : MonoBehaviour
             game.ShowNewBallNotice(id);
         else
         {
+            showingNotif = false;
             if (waitingForNotif.Count > 0)
                 SkinNotification(waitingForNotif[0]);
         }

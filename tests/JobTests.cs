@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using Example;
 using Telretor;
 using Telretor.Entities;
@@ -86,7 +88,12 @@ namespace Telretor.Tests
         {
             Scene scene = Load();
             var texts = scene.game.texts;
+            var stdout = Console.Out;
+            var log = new StringWriter();
+            Console.SetOut(log);
             scene.menu.OnPlay();
+            Console.SetOut(stdout);
+            Assert.DoesNotContain("clipboard", log.ToString());
             Assert.Equal(UIManager.State.GAME, scene.ui.state);
             Assert.True(Active(scene.game) && !Active(scene.menu) && scene.gm.isPlaying);
 

@@ -136,7 +136,6 @@ namespace Telretor.Application.Screens
         public virtual void OnPlay()
         {
             Hide();
-            AdsManager.Instance.CopyToClipboard("REFERRAL_CODE");
             UIManager.instance.ChangeState(UIManager.State.GAME, 0);
             GameManager.instance.StartDefaultGame();
         }
