@@ -35,7 +35,7 @@ public class UIManager : MonoBehaviour
     public Game game;
     public Revive revive;
     [HideInInspector]
-    public State state, p;
+    public State state, previousState;
     [SerializeField]
     public EditorReferences references = new EditorReferences();
 
@@ -96,7 +96,7 @@ public class UIManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Sets state directly, so OnChallenge does not run and p keeps its old value.
+    /// Sets state directly, so OnChallenge does not run and previousState keeps its old value.
     /// </summary>
     public void BackToChallenge(bool succ)
     {
@@ -275,18 +275,18 @@ public class UIManager : MonoBehaviour
 
     /// <summary>
     /// A request for the current state does nothing, so a screen's handler never runs twice in a
-    /// row. NONE means go back to p. For example, MENU then SETTING then ChangeState() returns to
-    /// MENU, and p becomes SETTING.
+    /// row. NONE means go back to previousState. For example, MENU then SETTING then
+    /// ChangeState() returns to MENU, and previousState becomes SETTING.
     /// </summary>
     public virtual void ChangeState(State state = State.NONE, int parameter = 0)
     {
         if (state == State.NONE)
-            state = p;
+            state = previousState;
         if (this.state != state)
         {
-            // p is updated before the switch, so a second ChangeState() swaps back and forth
-            // between the last two states.
-            p = this.state;
+            // previousState is updated before the switch, so a second ChangeState() swaps back
+            // and forth between the last two states.
+            previousState = this.state;
             this.state = state;
             switch (this.state)
             {

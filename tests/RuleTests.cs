@@ -41,7 +41,7 @@ namespace Telretor.Tests
             scene.ui.ChangeState(UIManager.State.SETTING);
             scene.ui.ChangeState();
             Assert.Equal(UIManager.State.MENU, scene.ui.state);
-            Assert.Equal(UIManager.State.SETTING, scene.ui.p);
+            Assert.Equal(UIManager.State.SETTING, scene.ui.previousState);
             scene.Wait(0.85f);
             scene.ui.ChangeState(UIManager.State.MENU);
             Assert.True(Active(scene.menu.references.btnPlay));
