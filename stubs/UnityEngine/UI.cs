@@ -27,11 +27,3 @@ namespace UnityEngine.UI
         public string text = "";
     }
 }
-
-namespace UnityEngine.Diagnostics
-{
-    // Stand-in for Unity's diagnostics namespace, which Game.cs names but does not use.
-    public static class Utils
-    {
-    }
-}

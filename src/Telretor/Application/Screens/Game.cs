@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using DG.Tweening;
 using Telretor.Entities;
 using UnityEngine;
-using UnityEngine.Diagnostics;
 using UnityEngine.UI;
 using Button = Telretor.Entities.Button;
 
